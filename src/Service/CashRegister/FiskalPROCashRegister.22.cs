@@ -1,0 +1,14 @@
+namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
+{
+    internal sealed partial class FiskalPROCashRegister
+    {
+        public void Stop()
+        {
+            _log.StartMethod();
+
+            _fiskalPRO.Stop();
+
+            _log.FinishMethod();
+        }
+    }
+}
