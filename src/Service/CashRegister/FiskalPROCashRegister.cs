@@ -5,7 +5,6 @@ using Resto.Front.Api.Data.Device.Results;
 using Resto.Front.Api.Data.Device.Settings;
 using Resto.Front.Api.Data.Device.Tasks;
 using Resto.Front.Api.Data.Payments;
-using Resto.Front.Api.Data.Print;
 using Resto.Front.Api.Data.Security;
 using Resto.Front.Api.Devices;
 using Resto.Front.Api.Exceptions;

@@ -1,0 +1,8 @@
+namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Enums
+{
+    internal enum DeviceConnectionChoice
+    {
+        RS232,
+        LAN
+    }
+}

@@ -1,0 +1,57 @@
+namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Enums
+{
+    /// <summary>
+    /// The status byte that starts a device reply. UnknownErrorCode is what a failed parse leaves,
+    /// and what a reply with a bad checksum raises.
+    /// </summary>
+    internal enum ReturnCode : byte
+    {
+        UnknownErrorCode = 0x00,
+        PaperOut = 0x01,
+        PaperError = 0x02,
+        FmError = 0x03,
+        CommunicationError = 0x04,
+        LastDocumentCancelled = 0x05,
+        Ok = 0x06,
+        NecessaryToMakeZReport = 0x07,
+        NecessaryToOpenDay = 0x08,
+        ErrorSettingTime = 0x09,
+        TimeHasBeenSet = 0x0A,
+        CommandNotAllowed = 0x0B,
+        MasterResetError = 0x0C,
+        OnlyOneZReportPerDay = 0x0D,
+        PaymentError = 0x0E,
+        CardOperationInProcess = 0x0F,
+        CardOperationDenied = 0x10,
+        CardOperationAccepted = 0x11,
+        FiscalisationError = 0x12,
+        InvalidVatIndex = 0x13,
+        DataForIntervalNotExist = 0x14,
+        CannotExecuteZReportInTestingMode = 0x15,
+        InvalidDocumentAmount = 0x16,
+        EkasaBlockedByWrongDocument = 0x17,
+        EkasaBlockedByAnotherWrongDocument = 0x18,
+        EkasaInvalidCustomerNumber = 0x19,
+        EkasaInvalidReturnId = 0x1A,
+        EkasaInvalidItemText = 0x1B,
+        EkasaInvalidReferenceNumber = 0x1C,
+        EkasaInvalidSalesSlipParameter = 0x1D,
+        EkasaFiskalProBusy = 0x1E,
+        EkasaUnexpectedError = 0x1F,
+        EkasaCancellingOfflineQueueSending = 0x20,
+        EkasaTooManyItems = 0x21,
+        EkasaCannotApplyExchangeVoucher = 0x22,
+        FtgetprnDataError = 0x23,
+        EkasaLocationNotSet = 0x24,
+        InvalidPinForReturnToCard = 0x25,
+        InvalidDocumentCannotHoldCustomerId = 0x26,
+        CannotCloseSalesDocumentWithoutItems = 0x27,
+        ItemDiscountError = 0x28,
+        AdvertisementSequenceNotFound = 0x29,
+        NoAdvertising = 0x2A,
+        AdSequenceEmpty = 0x2B,
+        AdvertisementInputParametersError = 0x2C,
+        FiscalError = 0x2D,
+        RoundingLicenseError = 0x2E
+    }
+}

@@ -1,0 +1,7 @@
+namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Interfaces
+{
+    internal interface IFiskalProCheckOperation
+    {
+        void TerminalStatusLog();
+    }
+}

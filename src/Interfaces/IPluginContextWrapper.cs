@@ -1,0 +1,10 @@
+namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Interfaces
+{
+    internal interface IPluginContextWrapper
+    {
+        ILog Log { get; }
+        IOperationService OperationService { get; }
+        IPluginIntegrationService PluginIntegrationService { get; }
+        INotificationService NotificationService { get; }
+    }
+}
