@@ -1,9 +1,9 @@
 // Stand-in for SQL Server Compact 4.0's EF6 provider (System.Data.Entity.SqlServerCompact), which
 // is Windows-only and served by no registry. It keeps the provider name "System.Data.SqlServerCe.4.0"
 // and the database file that the SQL CE connection string names, and hands the work to SQLite
-// (System.Data.SQLite.EF6). SQLite alters no column in place: an AlterColumnOperation changes
-// nothing, since SQLite's column types are only affinities and a NOT NULL column that becomes
-// nullable keeps taking the values the plug-in writes; add and drop column use ALTER TABLE.
+// (System.Data.SQLite.EF6). SQLite alters no column in place: an AlterColumnOperation adds the
+// column anew under a temporary name, copies the values into it, drops the old column and gives
+// the new one its name (so the column moves to the end of the table).
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
@@ -33,6 +33,7 @@ namespace System.Data.Entity.SqlServerCompact
         private SqlCeProviderServices()
         {
             AddDependencyResolver(new SingletonDependencyResolver<IDbConnectionFactory>(new SqlCeConnectionFactory()));
+            AddDependencyResolver(new SingletonDependencyResolver<DbProviderFactory>(SQLiteFactory.Instance, ProviderInvariantName));
             AddDependencyResolver(new SingletonDependencyResolver<IProviderInvariantName>(
                 new InvariantName(), key => key is SQLiteFactory));
             AddDependencyResolver(new SingletonDependencyResolver<Func<MigrationSqlGenerator>>(
@@ -42,8 +43,12 @@ namespace System.Data.Entity.SqlServerCompact
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest providerManifest, DbCommandTree commandTree) =>
             _sqlite.CreateCommandDefinition(providerManifest, commandTree);
 
+        /// <summary>
+        /// SQLite's token is the connection string; the one of no particular file keeps the path
+        /// out of the models that the migrations store.
+        /// </summary>
         protected override string GetDbProviderManifestToken(DbConnection connection) =>
-            _sqlite.GetProviderManifestToken(connection);
+            _sqlite.GetProviderManifestToken(new SQLiteConnection("BinaryGUID=False"));
 
         protected override DbProviderManifest GetDbProviderManifest(string manifestToken) =>
             _sqlite.GetProviderManifest(manifestToken);
@@ -96,18 +101,27 @@ namespace System.Data.Entity.SqlServerCompact
     public sealed class SqliteMigrationSqlGenerator : MigrationSqlGenerator
     {
         public override IEnumerable<MigrationStatement> Generate(IEnumerable<MigrationOperation> migrationOperations, string providerManifestToken) =>
-            migrationOperations.Select(Generate).Where(sql => sql != null)
-                .Select(sql => new MigrationStatement { Sql = sql }).ToList();
+            migrationOperations.Select(Generate).Select(sql => new MigrationStatement { Sql = sql }).ToList();
 
         private static string Generate(MigrationOperation operation) => operation switch
         {
             CreateTableOperation create => CreateTable(create),
             AddColumnOperation add => $"ALTER TABLE {Name(add.Table)} ADD COLUMN {Column(add.Column, false)}",
             DropColumnOperation drop => $"ALTER TABLE {Name(drop.Table)} DROP COLUMN [{drop.Name}]",
-            AlterColumnOperation => null,
+            AlterColumnOperation alter => AlterColumn(Name(alter.Table), alter.Column),
             HistoryOperation history => string.Join(";\n", history.CommandTrees.Select(History)),
             _ => throw new NotSupportedException(operation.GetType().Name)
         };
+
+        private static string AlterColumn(string table, ColumnModel column)
+        {
+            var name = column.Name;
+            var altered = name + "_altered";
+            return $"ALTER TABLE {table} ADD COLUMN {Column(column, false, altered)};\n" +
+                   $"UPDATE {table} SET [{altered}] = [{name}];\n" +
+                   $"ALTER TABLE {table} DROP COLUMN [{name}];\n" +
+                   $"ALTER TABLE {table} RENAME COLUMN [{altered}] TO [{name}]";
+        }
 
         private static string CreateTable(CreateTableOperation create)
         {
@@ -123,13 +137,14 @@ namespace System.Data.Entity.SqlServerCompact
         /// An identity column is SQLite's row id; a new NOT NULL column gets its type's default,
         /// since SQLite adds none without one.
         /// </summary>
-        private static string Column(ColumnModel column, bool inCreate)
+        private static string Column(ColumnModel column, bool inCreate, string name = null)
         {
+            name ??= column.Name;
             if (column.IsIdentity)
             {
-                return $"[{column.Name}] INTEGER PRIMARY KEY AUTOINCREMENT";
+                return $"[{name}] INTEGER PRIMARY KEY AUTOINCREMENT";
             }
-            var sql = $"[{column.Name}] {StoreType(column)}";
+            var sql = $"[{name}] {StoreType(column)}";
             if (column.IsNullable == false)
             {
                 sql += " NOT NULL";
