@@ -12,6 +12,7 @@ using System.Text;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Assortment;
 using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Device.Settings;
 using Resto.Front.Api.Data.Payments;
 using Resto.Front.Api.Devices;
 
@@ -138,5 +139,69 @@ namespace FrontHost
                 .Single(type => typeof(IFrontPlugin).IsAssignableFrom(type));
             return (IFrontPlugin)Activator.CreateInstance(pluginType);
         }
+    }
+}
+
+namespace FrontHost
+{
+    /// <summary>
+    /// The terminal's record of one operation's tries.
+    /// </summary>
+    public sealed class OperationDataContext : IOperationDataContext
+    {
+        private string _customData;
+
+        public string GetCustomData() => _customData;
+
+        public void SetCustomData(string data) => _customData = data;
+    }
+
+    /// <summary>
+    /// What the cashier changes in a register's settings; the rest stays as it was.
+    /// </summary>
+    public sealed class SettingsChange
+    {
+        public string Connection { get; set; }
+        public string IpAddress { get; set; }
+        public int? Port { get; set; }
+        public string ComPort { get; set; }
+        public string IntegratorId { get; set; }
+
+        public CashRegisterSettings ApplyTo(CashRegisterSettings settings) => new()
+        {
+            FactoryCode = settings.FactoryCode,
+            Description = settings.Description,
+            FriendlyName = settings.FriendlyName,
+            Font0Width = settings.Font0Width,
+            OfdProtocolVersion = settings.OfdProtocolVersion,
+            FiscalRegisterPaymentTypes = settings.FiscalRegisterPaymentTypes,
+            FiscalRegisterTaxItems = settings.FiscalRegisterTaxItems,
+            Settings = settings.Settings.Select(Change).ToList()
+        };
+
+        private DeviceSetting Change(DeviceSetting setting) => setting switch
+        {
+            DeviceCustomEnumSetting choice when choice.Name == "DeviceConnectionChoiceSetting" && Connection != null => Choose(choice, Connection),
+            DeviceCustomEnumSetting choice when choice.Name == "ListComPortSetting" && ComPort != null => Choose(choice, ComPort),
+            DeviceStringSetting text when text.Name == "IpAddressSetting" && IpAddress != null => Text(text, IpAddress),
+            DeviceStringSetting text when text.Name == "IntegratorIDSetting" && IntegratorId != null => Text(text, IntegratorId),
+            DeviceNumberSetting number when number.Name == "IpPortSettings" && Port != null => new DeviceNumberSetting
+            {
+                Name = number.Name, Label = number.Label, MinValue = number.MinValue, MaxValue = number.MaxValue,
+                SettingKind = number.SettingKind, Value = Port
+            },
+            _ => setting
+        };
+
+        private static DeviceCustomEnumSetting Choose(DeviceCustomEnumSetting setting, string label) => new()
+        {
+            Name = setting.Name, Label = setting.Label, IsList = setting.IsList,
+            Values = setting.Values.Select(v => new DeviceCustomEnumSettingValue { Name = v.Name, Label = v.Label, IsDefault = v.Label == label }).ToList()
+        };
+
+        private static DeviceStringSetting Text(DeviceStringSetting setting, string value) => new()
+        {
+            Name = setting.Name, Label = setting.Label, MaxLength = setting.MaxLength, Value = value
+        };
     }
 }

@@ -56,7 +56,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.Api
 		/// </summary>
 		private static readonly Dictionary<ReturnCode, string> _errors = new Dictionary<ReturnCode, string>{
       { ReturnCode.PaperOut, Language.PaperOut },
-      { ReturnCode.PaperError, Language.PaymentError },
+      { ReturnCode.PaperError, Language.PaperError },
       { ReturnCode.FmError, Language.FMErrorOrFailed },
       { ReturnCode.CommunicationError, Language.CommunicationError },
       { ReturnCode.LastDocumentCancelled, Language.LastDocumentCancelled },

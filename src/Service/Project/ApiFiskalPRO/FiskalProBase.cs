@@ -167,9 +167,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
           throw new DeviceException(e.Message);
         }
       }
-      while (nbRetries > 0);
-
-      return string.Empty;
+      while (true);
     }
 
     public string InvariantValue(decimal value)
