@@ -7,6 +7,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Interfaces
     {
         void InitializationDocumentId(string guid);
         void OpenTransaction(TransactionType transactionType);
+        void AddTextToBody(string text);
         void AddItem(TransactionType transactionType, decimal sum, decimal discountSum, decimal increaseSum, string name, decimal amount, decimal vat, string measureUnit = "", string barcode = "", string goodsNumber = "", string referenceReturn = "");
         void AddReferenceInvoice(string reference);
         void AddDiscount(string text, decimal discountValue);

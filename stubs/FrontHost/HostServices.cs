@@ -12,7 +12,9 @@ using System.Text;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Assortment;
 using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Device.Results;
 using Resto.Front.Api.Data.Device.Settings;
+using Resto.Front.Api.Data.Device.Tasks;
 using Resto.Front.Api.Data.Payments;
 using Resto.Front.Api.Devices;
 
@@ -131,6 +133,20 @@ namespace FrontHost
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             PluginContext.Initialize(new HostLog(), Operations, new HostIntegrationService(dataFolder),
                 notifications ?? Notifications, () => ShutdownRequested = true);
+        }
+
+        /// <summary>
+        /// The terminal asks its cheque-task processors before and after the register prints.
+        /// </summary>
+        public CashRegisterResult DoCheque(ICashRegister register, ChequeTask cheque, Guid? pastOrderId, IOperationDataContext context)
+        {
+            var extensions = new CashRegisterChequeExtensions { PastOrderId = pastOrderId };
+            foreach (var processor in Operations.ChequeTaskProcessors)
+                processor.BeforeDoChequeAction(cheque, null, extensions, null);
+            var result = register.DoCheque(cheque, null, context, Operations);
+            foreach (var processor in Operations.ChequeTaskProcessors)
+                processor.AfterDoChequeAction(cheque, new PostResult(), null, Operations, null);
+            return result;
         }
 
         public IFrontPlugin LoadPlugin()

@@ -70,20 +70,14 @@ foreach (var action in session.Actions)
 }
 return 0;
 
-// The terminal asks its cheque-task processors before and after the register prints the cheque.
+// A cheque marked as a retry keeps the operation data context of the try before.
 object Cheque(HostAction action)
 {
     if (!action.Retry || context == null)
     {
         context = new OperationDataContext();
     }
-    var extensions = new CashRegisterChequeExtensions { PastOrderId = action.PastOrderId };
-    foreach (var processor in host.Operations.ChequeTaskProcessors)
-        processor.BeforeDoChequeAction(action.Cheque, null, extensions, null);
-    var result = register.DoCheque(action.Cheque, null, context, host.Operations);
-    foreach (var processor in host.Operations.ChequeTaskProcessors)
-        processor.AfterDoChequeAction(action.Cheque, new(), null, host.Operations, null);
-    return result;
+    return host.DoCheque(register, action.Cheque, action.PastOrderId, context);
 }
 
 static string Do(Action action)

@@ -52,6 +52,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
 
         private void PrintCustomerDetailsInfo(OrganizationDetailsInfo organizationDetailsInfo)
         {
+            _transactionOperation.AddTextToBody(string.Join("\n", CreateInfo(organizationDetailsInfo)));
         }
         /// <summary>
         /// Builds "Name: value" lines from the public string properties that have a value;
