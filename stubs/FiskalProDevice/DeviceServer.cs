@@ -92,7 +92,7 @@ namespace FiskalProDevice
                     }) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException or InvalidOperationException)
             {
                 // The listener was stopped.
             }
