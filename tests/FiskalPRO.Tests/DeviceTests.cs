@@ -52,6 +52,21 @@ namespace FiskalPRO.Tests
         }
 
         [Fact]
+        public void BillAndOpenSessionAnswerTheDrawersCashAndTheRestItsFixedAnswers()
+        {
+            using var till = new Till();
+            till.Register.DoPayIn(new PayInTask { Sum = 15 }, null, null);
+
+            Assert.Equal(15m, till.Register.DoBillCheque(new BillTask(), null).CashSum);
+            Assert.Equal(15m, till.Register.DoOpenSession(new OpenSessionTask(), null, null).CashIncomeSum);
+            Assert.True(till.Register.GetCashRegisterDriverParameters().IsCustomDuplicateCheckSupported);
+            Assert.NotNull(till.Register.GetCashRegisterStatus(new GetCashRegisterStatusTask()));
+            Assert.False(till.Register.IsDrawerOpened());
+            till.Register.CustomerDisplayText(new CustomerDisplayTextTask());
+            till.Register.CustomerDisplayIdle(System.TimeSpan.Zero);
+        }
+
+        [Fact]
         public void XReportIsPrinted()
         {
             using var till = new Till();
