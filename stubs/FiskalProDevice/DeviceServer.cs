@@ -280,6 +280,6 @@ namespace FiskalProDevice
         /// </summary>
         public string Info => $"DOCUMENT {Number}\nTYPE {Type}\nUID {Uid}\nTOTAL {Total.ToString(CultureInfo.InvariantCulture)}\nOKP-{Number:D8}\n{ReceiptId}";
 
-        public string Text => $"DOCUMENT {Number} TYPE {Type} UID {Uid} REFERENCE {Reference}\n{string.Join("\n", Lines)}\nRECEIPT {ReceiptId}";
+        public string Text => $"DOCUMENT {Number} TYPE {Type} UID {Uid} INTEGRATOR {Integrator} REFERENCE {Reference}\n{string.Join("\n", Lines)}\nRECEIPT {ReceiptId}";
     }
 }

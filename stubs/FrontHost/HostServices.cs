@@ -156,10 +156,7 @@ namespace FrontHost
             return (IFrontPlugin)Activator.CreateInstance(pluginType);
         }
     }
-}
 
-namespace FrontHost
-{
     /// <summary>
     /// The terminal's record of one operation's tries.
     /// </summary>
