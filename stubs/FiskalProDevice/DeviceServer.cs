@@ -1,7 +1,7 @@
 // Stand-in for the FiskalPRO fiscal printer: it speaks the device's framing over TCP on 127.0.0.1
 // or over a serial device, keeps its own documents and drawer, answers from them and prints what
-// a printer would print on its console. The status codes and document types are the numbers in
-// stubs/README.md.
+// a printer would print on its console. FTUID begins every document: one still open then was never
+// closed and is dropped. The status codes and document types are the numbers in stubs/README.md.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -166,7 +166,12 @@ namespace FiskalProDevice
                 case "FTEKASASTATE":
                     return "ONLINE";
                 case "FTUID":
-                    _pending.Uid = value;
+                    if (_open != null)
+                    {
+                        Console.WriteLine($"DOCUMENT UID {_open.Uid} DROPPED UNFINISHED");
+                        _open = null;
+                    }
+                    _pending = new Document { Uid = value };
                     return Status(Ok);
                 case "FSIMPNR":
                     _pending.Integrator = value;

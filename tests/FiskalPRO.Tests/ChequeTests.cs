@@ -148,7 +148,7 @@ namespace FiskalPRO.Tests
         }
 
         [Fact]
-        public void LineWithoutTaxIdIsRefusedAndNothingStored()
+        public void LineWithoutTaxIdIsRefusedAndNothingStoredAndTheNextSaleCloses()
         {
             var cheque = Cheque(3, 3, Line("Water", 3, 1, taxId: null));
 
@@ -156,6 +156,11 @@ namespace FiskalPRO.Tests
 
             Assert.Equal(Language.SaleTaxIdMissing, error.Message);
             Assert.Null(_storage.GetReceiptByOrderId(cheque.OrderId));
+
+            var sale = Cheque(4, 4, Line("Tea", 4, 1));
+            DoCheque(sale);
+
+            Assert.Equal(_till.Device.Closed.Single().ReceiptId, _storage.GetReceiptByOrderId(sale.OrderId).ChequeTaskId);
         }
 
         public void Dispose() => _till.Dispose();
