@@ -21,22 +21,22 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             }
 
             // Takes the default connection choice; it throws if no value is marked default. The
-            // RS232 choice opens the default COM port by its label (COM1); the port number is not
-            // used for a serial connection.
-            if (_settings.DeviceConnectionChoiceSetting.Values.Where(x => x.IsDefault).FirstOrDefault().Name == DeviceConnectionChoice.RS232.ToString())
+            // LAN choice connects through the IP and port settings over TCP.
+            if (_settings.DeviceConnectionChoiceSetting.Values.Where(x => x.IsDefault).FirstOrDefault().Name == DeviceConnectionChoice.LAN.ToString())
             {
+                ConnectionToDevice(_settings.IpAddressSetting.Value,
+                   (int)_settings.IpPortSettings.Value.Value,
+                   CommunicationType.TCP);
+            }
+            else
+            {
+                // Any other choice opens the default COM port by its label; the port number is not
+                // used for a serial connection.
                 string name = _settings.ListComPortSetting.Values.Where(x => x.IsDefault).FirstOrDefault().Label;
 
                 ConnectionToDevice(name,
                     0,
                     CommunicationType.SerialPort);
-            }
-            else
-            {
-                // Any other choice connects through the IP and port settings over TCP.
-                ConnectionToDevice(_settings.IpAddressSetting.Value,
-                   (int)_settings.IpPortSettings.Value.Value,
-                   CommunicationType.TCP);
             }
 
             _log.FinishMethod();
