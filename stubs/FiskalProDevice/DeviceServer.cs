@@ -177,7 +177,7 @@ namespace FiskalProDevice
                     _pending.Integrator = value;
                     return Status(Ok);
                 case "FTREFNR":
-                    (_open ?? _pending).Reference = value;
+                    _pending.Reference = value;
                     return Status(Ok);
                 case "FTOPEN":
                     if (_open != null)
