@@ -93,12 +93,17 @@ namespace FiskalPRO.Tests
         {
             var cheque = Cheque(4, 4, Line("Tea", 4, 1));
             var context = new OperationDataContext();
+            var paidByCard = Cheque(10, 5, Line("Cake", 10, 1));
+            paidByCard.CardPayments.Add(new ChequeCardPayment { Name = "Visa", Sum = 6, PaymentRegisterId = "2" });
+            var cardContext = new OperationDataContext();
 
             DoCheque(cheque, context: context);
             DoCheque(cheque, context: context);
+            DoCheque(paidByCard, context: cardContext);
+            DoCheque(paidByCard, context: cardContext);
 
-            Assert.Single(Received, c => c.StartsWith("FTOPEN"));
-            Assert.Equal(4m, _till.Device.Drawer[0]);
+            Assert.Equal(2, Received.Count(c => c.StartsWith("FTOPEN")));
+            Assert.Equal((8m, 6m), (_till.Device.Drawer[0], _till.Device.Drawer[1]));
         }
 
         [Fact]

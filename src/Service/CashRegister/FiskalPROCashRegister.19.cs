@@ -42,10 +42,9 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
         private bool IsChequeOperationSuccessful(ChequeTask chequeTask, VerifierState stateBefore, VerifierState currentState)
         {
             decimal expectedCashSumDiff = chequeTask.CashPayment;
-            // Expected change in the total: cash plus all card payments, e.g. cash 10 and cards 5
-            // + 5 give 20. A refund expects -20.
-            decimal expectedTotalIncomeSumDiff = chequeTask.CashPayment +
-                                                 chequeTask.CardPayments.Sum(item => item.Sum);
+            // Expected change in the total: the payments sent, all cards plus the cash left after
+            // change, e.g. cash 12 with 2 back and cards 5 + 5 give 20. A refund expects -20.
+            decimal expectedTotalIncomeSumDiff = Payment.Create(chequeTask).Sum(item => item.Sum);
             if (chequeTask.IsRefund)
             {
                 expectedCashSumDiff = -expectedCashSumDiff;
@@ -78,7 +77,12 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
 
         private VerifierState GetCurrentState()
         {
-            var cashRegisterData = GetTotalIncomeSum();
+            // Every payment field of the drawer counts, since a cheque's cards are booked beside its
+            // cash.
+            TotalCashResult total = _transactionOperation.GetTotal();
+            var cashRegisterData = total.CashAmount + total.CardAmount + total.VoucherAmount + total.CoinAmount4 +
+                                   total.CurrencyAmount5 + total.CurrencyAmount6 + total.CurrencyAmount7 +
+                                   total.CurrencyAmount8 + total.CoinAmount9 + total.CurrencyAmount10;
             return new VerifierState() { TotalIncomeSum = cashRegisterData};
         }
 
