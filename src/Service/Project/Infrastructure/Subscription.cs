@@ -72,16 +72,15 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.Infrastruc
         }
         
         /// <summary>
-        /// When both cultures are null, the terminal's own settings are used instead; if only one
-        /// is null it is passed on as null.
+        /// A culture that is null is taken from the terminal's own settings instead.
         /// </summary>
         private void InitLocalization(CultureInfo? culture = null, CultureInfo? uiCulture = null)
         {
-            if (culture == null && uiCulture == null)
+            if (culture == null || uiCulture == null)
             {
                 var hostTerminalSettings = _pluginContext.OperationService.GetHostTerminalSettings();
-                culture = hostTerminalSettings.Culture;
-                uiCulture = hostTerminalSettings.UICulture;
+                culture ??= hostTerminalSettings.Culture;
+                uiCulture ??= hostTerminalSettings.UICulture;
             }
 
             // Defaults cover threads created later; the current thread is set separately because
