@@ -52,6 +52,11 @@ namespace FiskalProDevice
         /// </summary>
         public int NoisyReplies { get; set; }
 
+        /// <summary>
+        /// A dropped link: the next reply stops after its length and the link is closed.
+        /// </summary>
+        public bool HangUp { get; set; }
+
         public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
 
         private Document _open, _pending = new();
@@ -114,8 +119,11 @@ namespace FiskalProDevice
                     var lrc = ReadByte(stream);
                     var command = Cp1250.GetString(payload);
                     byte[] reply;
+                    bool hangUp;
                     lock (_lock)
                     {
+                        hangUp = HangUp;
+                        HangUp = false;
                         Received.Add(command);
                         Console.WriteLine($"<< {command}");
                         reply = Cp1250.GetBytes(lrc == Lrc(payload) ? Answer(command) : ((char)CommandNotAllowed).ToString());
@@ -125,6 +133,11 @@ namespace FiskalProDevice
                             NoisyReplies--;
                             lrc ^= 0xFF;
                         }
+                    }
+                    if (hangUp)
+                    {
+                        stream.Write([(byte)(reply.Length / 256), (byte)(reply.Length % 256)]);
+                        return;
                     }
                     stream.Write([(byte)(reply.Length / 256), (byte)(reply.Length % 256), .. reply, (byte)lrc]);
                 }

@@ -1,6 +1,8 @@
+using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Resto.Front.Api.Data.Device;
 using Resto.Front.Api.Data.Device.Settings;
 using Resto.Front.Api.Data.Device.Tasks;
@@ -14,13 +16,20 @@ namespace FiskalPRO.Tests
     public class DeviceTests
     {
         [Fact]
-        public void LanConnectionIsOkUntilStopped()
+        public void LanConnectionIsOkUntilStoppedAndTheNextCommandReconnects()
         {
             using var till = new Till();
 
             Assert.Equal(State.Ok, till.Register.GetDeviceInfo().State);
             till.Register.Stop();
             Assert.Equal(State.Shutdown, till.Register.GetDeviceInfo().State);
+
+            till.Register.DoXReport(new XReportTask(), null, null);
+            Assert.Equal(State.Ok, till.Register.GetDeviceInfo().State);
+
+            till.Register.Stop();
+            till.Device.Dispose();
+            Assert.Throws<DeviceException>(() => till.Register.DoXReport(new XReportTask(), null, null));
         }
 
         [Fact]
@@ -111,6 +120,18 @@ namespace FiskalPRO.Tests
             Assert.Throws<DeviceException>(() => till.Register.DoXReport(new XReportTask(), null, null));
 
             Assert.Equal(3, till.Device.Received.Count(c => c == "FXREPF"));
+        }
+
+        [Fact]
+        public void ReplyCutOffByAClosedLinkFailsWithCommunicationError()
+        {
+            using var till = new Till();
+            till.Device.HangUp = true;
+
+            var send = Task.Run(() => Assert.Throws<DeviceException>(() => till.Register.DoXReport(new XReportTask(), null, null)));
+
+            Assert.True(send.Wait(TimeSpan.FromSeconds(10)), "The plug-in still waits for the rest of the reply.");
+            Assert.Contains(Language.CommunicationError, send.Result.Message);
         }
 
         [Fact]

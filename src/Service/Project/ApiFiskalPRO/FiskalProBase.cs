@@ -126,12 +126,6 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
     /// </summary>
     public string SendData(string data, bool checkError)
     {
-      if (!IsWorking())
-      {
-        // Reconnects first if the link was closed or dropped between commands.
-        this.Open();
-      }
-
       _log.DebugInfo("SEND DATA: ", data);
 
       // Framing is done once, outside the loop, so each retry resends the same bytes.
@@ -143,6 +137,20 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
       {
         try
         {
+          if (!IsWorking())
+          {
+            // Reconnects first if the link was closed or dropped between commands; a TCP client
+            // connects only once, so Connect replaces it.
+            if (CommunicationType == CommunicationType.TCP)
+            {
+              Connect();
+            }
+            else
+            {
+              this.Open();
+            }
+          }
+
           return SendDataInternal(_parsedData, checkError);
         }
         catch (FiskalProException e)
@@ -233,6 +241,12 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
       var tempData1 = _dataStream.ReadByte();
       var tempData2 = _dataStream.ReadByte();
 
+      // A link closed by the peer reads -1, and Read below returns 0 once it is closed.
+      if (tempData1 < 0 || tempData2 < 0)
+      {
+        throw FiskalProException.Create(ReturnCode.CommunicationError);
+      }
+
       var lenght = tempData1 * 256 + tempData2;
 
       var i = 0;
@@ -242,7 +256,13 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
       // Read may return fewer bytes than asked, so it loops until the whole payload has arrived.
       while (i < lenght)
       {
-        i += _dataStream.Read(receivedData, i, lenght - i);
+        var read = _dataStream.Read(receivedData, i, lenght - i);
+        if (read == 0)
+        {
+          throw FiskalProException.Create(ReturnCode.CommunicationError);
+        }
+
+        i += read;
       }
 
       var lrcTemp = _dataStream.ReadByte();
@@ -318,8 +338,8 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
         SendTimeout = 30000
       };
       _tcpClient.Connect(_hostName, _port);
-      _dataStream.Close();
-      _dataStream.Dispose();
+      _dataStream?.Close();
+      _dataStream?.Dispose();
       _dataStream = _tcpClient.GetStream();
       ((NetworkStream)_dataStream).ReadTimeout = 60000;
       ((NetworkStream)_dataStream).WriteTimeout = 30000;
