@@ -10,7 +10,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Interfaces
         void Start(CommunicationType communicationType, string ip, int port);
         bool IsWorking();
         void Stop();
-        string SendData(string data, bool hideLog = true);
+        string SendData(string data, bool checkError = true);
         string InvariantValue(decimal value);
     }
 }

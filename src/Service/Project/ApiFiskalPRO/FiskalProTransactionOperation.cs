@@ -272,7 +272,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 			string text = _fiskalPRO.SendData("FTCLOSE");
 			if (text.Equals("\x06") || text.Equals("\x11"))
 			{
-				return StringExtension.GetClosedUID(_fiskalPRO.SendData("FTDOCINFO", hideLog: false), _pluginContext.Log);
+				return StringExtension.GetClosedUID(_fiskalPRO.SendData("FTDOCINFO", checkError: false), _pluginContext.Log);
 			}
 			return string.Empty;
 		}
@@ -282,7 +282,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 		/// </summary>
 		public TotalCashResult GetTotal()
 		{
-			return TotalCashResult.Create(_fiskalPRO.SendData("FRDRAWER", hideLog: false).Split(';'));
+			return TotalCashResult.Create(_fiskalPRO.SendData("FRDRAWER", checkError: false).Split(';'));
 		}
 
 		public void PrintReceiptCopy()
