@@ -8,7 +8,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Extension
     internal static class ChequeSaleExtension
     {
         /// <summary>
-        /// Given to the merged line, including as its VAT number string "5".
+        /// Given to the merged line as its VAT, and as the string "5" its tax id.
         /// </summary>
         private const int _invoiceVatId = 5;
         private const int _oneItem = 1;
@@ -21,33 +21,31 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Extension
         /// </summary>
         internal static List<ChequeSale> CombiningInvoiceOrdersIntoOne(this List<ChequeSale> chequeSales)
         {
-            var vatId = _invoiceVatId;
-
-            var sum = chequeSales.Sum(x => x?.Sum ?? 0M);
-            var price = decimal.One;
-            var total = Language.ProductInvoiceName;
+            var price = chequeSales.Sum(x => x?.Sum ?? 0M);
+            var amount = decimal.One;
+            var name = Language.ProductInvoiceName;
             var code = string.Empty;
-            var additionalInfo = string.Empty;
-            var intDiscount = 0;
+            var guestName = string.Empty;
+            var section = 0;
             var discountSum = chequeSales.Sum(x => x?.DiscountSum ?? 0M);
-            var decimalDiscount = (decimal?)vatId;
+            decimal? vat = _invoiceVatId;
             var increaseSum = chequeSales.Sum(x => x?.IncreaseSum ?? 0M);
-            var taxPercent = chequeSales.Sum(x => x?.Sum ?? 0M);
-            var taxVatNumber = _invoiceVatId.ToString();
+            var sum = chequeSales.Sum(x => x?.Sum ?? 0M);
+            var taxId = _invoiceVatId.ToString();
             var transferType = ChequeTransferType.ToMerchant;
 
             var invoice = new ChequeSale(
-                             total, 
+                             name, 
                              code, 
-                             sum, 
                              price, 
-                             additionalInfo, 
-                             intDiscount, 
-                             decimalDiscount, 
+                             amount, 
+                             guestName, 
+                             section, 
+                             vat, 
                              discountSum, 
                              increaseSum, 
-                             taxPercent, 
-                             taxVatNumber, 
+                             sum, 
+                             taxId, 
                              transferType
                            );
             
