@@ -129,7 +129,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
       _log.DebugInfo("SEND DATA: ", data);
 
       // Framing is done once, outside the loop, so each retry resends the same bytes.
-      var _parsedData = PrepareSendData(data);
+      var framedData = PrepareSendData(data);
 
       var nbRetries = 2;
 
@@ -151,7 +151,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
             }
           }
 
-          return SendDataInternal(_parsedData, checkError);
+          return SendDataInternal(framedData, checkError);
         }
         catch (FiskalProException e)
         {
@@ -196,8 +196,8 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
         _tcpClient.Connect(_hostName, _port);
         _dataStream = _tcpClient.GetStream();
 
-        ((NetworkStream)_dataStream).ReadTimeout = 60000;
-        ((NetworkStream)_dataStream).WriteTimeout = 30000;
+        _dataStream.ReadTimeout = 60000;
+        _dataStream.WriteTimeout = 30000;
       }
     }
 
@@ -207,24 +207,24 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
     /// </summary>
     private byte[] PrepareSendData(string data)
     {
-      var _r = new MemoryStream();
+      var frame = new MemoryStream();
 
-      var _bytes = Encoding.GetEncoding(1250).GetBytes(data);
+      var payload = Encoding.GetEncoding(1250).GetBytes(data);
 
-      _r.WriteByte(1);
-      _r.WriteByte(1);
+      frame.WriteByte(1);
+      frame.WriteByte(1);
       // The length field holds two bytes; payloads over 65535 bytes would not fit in it.
-      _r.WriteByte((byte)(_bytes.Length / 256));
-      _r.WriteByte((byte)(_bytes.Length % 256));
+      frame.WriteByte((byte)(payload.Length / 256));
+      frame.WriteByte((byte)(payload.Length % 256));
 
-      _r.Write(_bytes, 0, _bytes.Length);
-      _r.WriteByte(LRC(_bytes));
+      frame.Write(payload, 0, payload.Length);
+      frame.WriteByte(LRC(payload));
 
-      var _output = _r.ToArray();
+      var output = frame.ToArray();
 
-      _r.Dispose();
+      frame.Dispose();
 
-      return _output;
+      return output;
     }
 
     private string SendDataInternal(byte[] data, bool checkError)
@@ -238,25 +238,25 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
       
       // The reply starts with a two-byte big-endian length, without the command's two leading 1
       // bytes.
-      var tempData1 = _dataStream.ReadByte();
-      var tempData2 = _dataStream.ReadByte();
+      var lengthHigh = _dataStream.ReadByte();
+      var lengthLow = _dataStream.ReadByte();
 
       // A link closed by the peer reads -1, and Read below returns 0 once it is closed.
-      if (tempData1 < 0 || tempData2 < 0)
+      if (lengthHigh < 0 || lengthLow < 0)
       {
         throw FiskalProException.Create(ReturnCode.CommunicationError);
       }
 
-      var lenght = tempData1 * 256 + tempData2;
+      var length = lengthHigh * 256 + lengthLow;
 
       var i = 0;
 
-      var receivedData = new byte[lenght];
+      var receivedData = new byte[length];
 
       // Read may return fewer bytes than asked, so it loops until the whole payload has arrived.
-      while (i < lenght)
+      while (i < length)
       {
-        var read = _dataStream.Read(receivedData, i, lenght - i);
+        var read = _dataStream.Read(receivedData, i, length - i);
         if (read == 0)
         {
           throw FiskalProException.Create(ReturnCode.CommunicationError);
@@ -265,9 +265,9 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
         i += read;
       }
 
-      var lrcTemp = _dataStream.ReadByte();
+      var receivedLrc = _dataStream.ReadByte();
 
-      if (LRC(receivedData) != lrcTemp)
+      if (LRC(receivedData) != receivedLrc)
       {
         throw FiskalProException.Create(ReturnCode.UnknownErrorCode);
       }
@@ -341,8 +341,8 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
       _dataStream?.Close();
       _dataStream?.Dispose();
       _dataStream = _tcpClient.GetStream();
-      ((NetworkStream)_dataStream).ReadTimeout = 60000;
-      ((NetworkStream)_dataStream).WriteTimeout = 30000;
+      _dataStream.ReadTimeout = 60000;
+      _dataStream.WriteTimeout = 30000;
     }
 
     /// <summary>
@@ -350,14 +350,14 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
     /// </summary>
     private byte LRC(byte[] bytes)
     {
-      byte lrcTemp = 0;
+      byte lrc = 0;
 
       for (var i = 0; i < bytes.Length; i++)
       {
-        lrcTemp ^= bytes[i];
+        lrc ^= bytes[i];
       }
 
-      return lrcTemp;
+      return lrc;
     }
 
     public void Dispose()
@@ -368,7 +368,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 
       if (_tcpClient != null)
       {
-        ((NetworkStream)_dataStream).Dispose();
+        _dataStream.Dispose();
       }
     }
   }
