@@ -12,8 +12,8 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Interfaces
         void AddReferenceInvoice(string reference);
         void AddDiscount(string text, decimal discountValue);
         void AddTotal(decimal total);
-        void AddPayment(short typePayment, decimal parsedTotal, TransactionType transactionType, string namePayment, string cardReference);
-        void AddPrePayment(short typePayment, decimal parsedTotal, string namePayment);
+        void AddPayment(short typePayment, decimal sum, TransactionType transactionType, string namePayment, string cardReference);
+        void AddPrePayment(short typePayment, decimal sum, string namePayment);
         void ClosePayment();
         void DoPayIn(string guid, decimal total, TransactionType transactionType);
         string CloseTransaction();

@@ -158,7 +158,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             foreach (var payment in payments)
             {
                 _transactionOperation.AddPayment(typePayment: payment.TypePayment,
-                    parsedTotal: payment.Sum + prePaymentSum,
+                    sum: payment.Sum + prePaymentSum,
                     transactionType: transactionType,
                     namePayment: payment.NamePayment,
                     refundCardReference);
@@ -184,7 +184,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             {
                _transactionOperation.AddPrePayment(
                 typePayment: prePayment.TypePayment,
-                parsedTotal: prePayment.Sum,
+                sum: prePayment.Sum,
                 namePayment: prePayment.NamePayment);
             }
             _log.FinishMethod();

@@ -9,7 +9,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 {
 	internal class FiskalProTransactionOperation : IFiskalProTransactionOperation
 	{
-		private IPluginContextWrapper _pluginContext;
+		private readonly IPluginContextWrapper _pluginContext;
 		private readonly IFiscalPROCashRegisterSettings _registerSettings;
 		private const string OkCodeClosingCard = "\x11";
 		private const string OkCodeClosing = "\x06";
@@ -47,10 +47,10 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 		{
 			if (!string.IsNullOrEmpty(text))
 			{
-				string[] array = text.Split('\n');
-				for (int i = 0; i < array.Length; i++)
+				string[] lines = text.Split('\n');
+				for (int i = 0; i < lines.Length; i++)
 				{
-					_fiskalPRO.SendData("FTHEAD" + array[i]);
+					_fiskalPRO.SendData("FTHEAD" + lines[i]);
 				}
 			}
 		}
@@ -60,7 +60,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 			CheckReturn(transactionType, referenceReturn);
 			decimal sumToSend = GetSumToSend(transactionType, sum, discountSum, increaseSum);
 			// Return lines are sent with a negated quantity, so a return of 2 goes out as -2.
-			decimal amountToSend = ((transactionType == TransactionType.Return) ? (0m - amount) : amount);
+			decimal amountToSend = transactionType == TransactionType.Return ? -amount : amount;
 			AddItem(name, vat, referenceReturn, sumToSend, amountToSend, measureUnit, barcode, goodsNumber);
 			// Discount and surcharge lines are added only for non-return items, because a return's
 			// sum already includes them.
@@ -132,8 +132,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 				throw new ArgumentException(Language.TheParameterIsMandatory, Language.Reference);
 			}
 			int length = referenceReturn.Length;
-			bool arg = length < 0 || length > ReferenceMaxLength;
-			if (arg)
+			if (length < 0 || length > ReferenceMaxLength)
 			{
 				throw new ArgumentOutOfRangeException(Language.Reference, Language.InvalidNumberOfCharacters);
 			}
@@ -187,7 +186,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 			_fiskalPRO.SendData("FTOTA" + _fiskalPRO.InvariantValue(total));
 		}
 
-		public void AddPayment(short paymentIndex, decimal documentTotal, TransactionType transactionType, string namePayment, string cardReference)
+		public void AddPayment(short typePayment, decimal sum, TransactionType transactionType, string namePayment, string cardReference)
 		{
 			if (!string.IsNullOrEmpty(namePayment))
 			{
@@ -197,10 +196,10 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 			{
 				_fiskalPRO.SendData("FPAYC" + cardReference);
 			}
-			_fiskalPRO.SendData($"FPAYI{paymentIndex}");
+			_fiskalPRO.SendData($"FPAYI{typePayment}");
 			// Return payments are sent negated, to match the negated item sums.
-			decimal data = ((transactionType == TransactionType.Return) ? (0m - documentTotal) : documentTotal);
-			_fiskalPRO.SendData("FPAYA" + _fiskalPRO.InvariantValue(data));
+			decimal sumToSend = transactionType == TransactionType.Return ? -sum : sum;
+			_fiskalPRO.SendData("FPAYA" + _fiskalPRO.InvariantValue(sumToSend));
 		}
 
 		/// <summary>
@@ -221,8 +220,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 				_fiskalPRO.SendData("FTEXTVýber");
 			}
 			AddTotal(total);
-			short paymentIndex = 1;
-			AddPayment(paymentIndex, total, transactionType, Language.Cash, string.Empty);
+			AddPayment((short)PaymentMode.Cash, total, transactionType, Language.Cash, string.Empty);
 			ClosePayment();
 			CloseTransaction();
 		}
@@ -231,13 +229,13 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 		/// A prepayment is sent as an item line with a negated sum and quantity -1. The payment
 		/// index is written where an item's VAT would go.
 		/// </summary>
-		public void AddPrePayment(short paymentIndex, decimal documentTotal, string namePayment)
+		public void AddPrePayment(short typePayment, decimal sum, string namePayment)
 		{
-			_fiskalPRO.SendData("FITEMA" + _fiskalPRO.InvariantValue(0m - documentTotal));
+			_fiskalPRO.SendData("FITEMA" + _fiskalPRO.InvariantValue(-sum));
 			_fiskalPRO.SendData("FITEMT" + namePayment);
 			_fiskalPRO.SendData("FITEMQ-1");
 			_fiskalPRO.SendData("FITEMHOZ");
-			_fiskalPRO.SendData("FITEMV" + paymentIndex);
+			_fiskalPRO.SendData("FITEMV" + typePayment);
 		}
 
 		public void ClosePayment()
@@ -252,13 +250,12 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 		{
 			if (!string.IsNullOrEmpty(footerText))
 			{
-				string[] array = footerText.Split('\n');
-				int num = 1;
-				string[] array2 = array;
-				foreach (string text in array2)
+				string[] lines = footerText.Split('\n');
+				int lineNumber = 1;
+				foreach (string text in lines)
 				{
-					_fiskalPRO.SendData($"FTFOOTER{num}{text}");
-					num++;
+					_fiskalPRO.SendData($"FTFOOTER{lineNumber}{text}");
+					lineNumber++;
 				}
 			}
 		}
@@ -270,7 +267,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.ApiFiskalP
 		public string CloseTransaction()
 		{
 			string text = _fiskalPRO.SendData("FTCLOSE");
-			if (text.Equals("\x06") || text.Equals("\x11"))
+			if (text.Equals(OkCodeClosing) || text.Equals(OkCodeClosingCard))
 			{
 				return StringExtension.GetClosedUID(_fiskalPRO.SendData("FTDOCINFO", checkError: false), _pluginContext.Log);
 			}
