@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Resto.Front.Api.Data.Device.Tasks;
+using Resto.Front.Api.FiskalPROCashRegisterPlugin.Enums;
 using Resto.Front.Api.FiskalPROCashRegisterPlugin.Interfaces;
 using Resto.Front.Api.FiskalPROCashRegisterPlugin.Resources;
 
@@ -35,26 +36,26 @@ internal class Payment
     /// </summary>
     internal static IEnumerable<Payment> Create(ChequeTask chequeTask)
     {
-        var formjson = new List<Payment>();
+        var payments = new List<Payment>();
 
         var cashPayment = chequeTask.CashPayment;
         // The consideration sum counts as paid alongside cards, so it lowers the cash that remains
         // after change.
         var cardPaymentsSum = chequeTask.ConsiderationSum + chequeTask.CardPayments.Sum(x => x.Sum);
 
-        foreach (var tmpInfoPayment in chequeTask.CardPayments)
+        foreach (var cardPayment in chequeTask.CardPayments)
         {
-            // A register id that is missing or not a short falls back to type 0x02.
-            if (!short.TryParse(tmpInfoPayment.PaymentRegisterId, out var parsePaymentRegisterId))
+            // A register id that is missing or not a short falls back to the card type.
+            if (!short.TryParse(cardPayment.PaymentRegisterId, out var paymentRegisterId))
             {
-                parsePaymentRegisterId = 0x02;
+                paymentRegisterId = (short)PaymentMode.Card;
             }
-            formjson.Add(Create(tmpInfoPayment.Name, parsePaymentRegisterId, tmpInfoPayment.Sum));
+            payments.Add(Create(cardPayment.Name, paymentRegisterId, cardPayment.Sum));
         }
 
         // With no positive cash, no cash line is added and no change is deducted.
         if (!(chequeTask.CashPayment > 0))
-            return formjson;
+            return payments;
         
         var paymentAmount = cashPayment + cardPaymentsSum;
             
@@ -65,8 +66,8 @@ internal class Payment
             cashPayment -= sumForReturn;
         }
             
-        formjson.Add(Create(Language.Cash, 0x01, cashPayment));
+        payments.Add(Create(Language.Cash, (short)PaymentMode.Cash, cashPayment));
         
-        return formjson;
+        return payments;
     }
 }

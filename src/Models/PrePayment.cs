@@ -34,13 +34,11 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Models
 
             foreach (var payment in payments ?? new IPaymentItem[0])
             {
-                var paymentTypeKind = PaymentTypeKind.Cash;
-
                 // The kind is matched to PaymentTypeKind by name, and its numeric value becomes
                 // the payment type. An unmatched name falls back to 1. A numeric kind string
                 // parses as that number.
                 var typePayment =
-                    !System.Enum.TryParse(payment.Type.Kind.ToString(), out paymentTypeKind)
+                    !System.Enum.TryParse(payment.Type.Kind.ToString(), out PaymentTypeKind paymentTypeKind)
                     ? DefaultTypePayment
                     : (short)paymentTypeKind;
 
