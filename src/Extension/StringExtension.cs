@@ -5,7 +5,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Extension
 {
     internal static class StringExtension
     {
-        internal const int MAX_LENGHT_STRING = 40;
+        internal const int MAX_LENGTH_STRING = 40;
         private const int UID = 5;
         private const int OKP = 4;
 
@@ -14,12 +14,12 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Extension
         /// with order kept. A 95-character string gives parts of 40, 40 and 15. A null element
         /// throws.
         /// </summary>
-        internal static IEnumerable<string> Substring(this IEnumerable<string> strings)
+        internal static IEnumerable<string> SplitLongStrings(this IEnumerable<string> strings)
         {
             var splitWords = new List<string>();
             foreach (var word in strings)
             {
-                if (word.Length > MAX_LENGHT_STRING)
+                if (word.Length > MAX_LENGTH_STRING)
                 {
                     SplitWord(word, false, out var firstWord, out var secondWord);
                     splitWords.Add(firstWord);
@@ -32,9 +32,9 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Extension
             }
             strings = splitWords;
 
-            if (strings.Any(x => x.Length > MAX_LENGHT_STRING))
+            if (strings.Any(x => x.Length > MAX_LENGTH_STRING))
             {
-                strings = strings.Substring();
+                strings = strings.SplitLongStrings();
             }
 
             return strings;
@@ -49,15 +49,15 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Extension
         {
             firstWord = word;
             secondWord = string.Empty;
-            if (firstWord.Length <= MAX_LENGHT_STRING) return;
+            if (firstWord.Length <= MAX_LENGTH_STRING) return;
 
-            var secondWordLenght = word.Length - MAX_LENGHT_STRING;
+            var secondWordLength = word.Length - MAX_LENGTH_STRING;
 
-            if (secondWordLenght > MAX_LENGHT_STRING && limitSecondWordLength)
-                secondWordLenght = MAX_LENGHT_STRING;
+            if (secondWordLength > MAX_LENGTH_STRING && limitSecondWordLength)
+                secondWordLength = MAX_LENGTH_STRING;
 
-            firstWord = word.Substring(0, MAX_LENGHT_STRING);
-            secondWord = word.Substring(MAX_LENGHT_STRING, secondWordLenght);
+            firstWord = word.Substring(0, MAX_LENGTH_STRING);
+            secondWord = word.Substring(MAX_LENGTH_STRING, secondWordLength);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
         {
             _log.StartMethod();
             TotalCashResult total = _transactionOperation.GetTotal();
-            _log.FinishMethod($"TotalCashResult", total);
+            _log.FinishMethod("TotalCashResult", total);
             return total.CashAmount;
         }
 

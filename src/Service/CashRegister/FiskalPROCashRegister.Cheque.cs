@@ -83,7 +83,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             List<ChequeSale> sales,
             TransactionType transactionType)
         {
-            _log.StartMethod($"sales is", sales);
+            _log.StartMethod("sales is", sales);
             // Only a return passes the transaction id on as the card reference for each item;
             // other types pass an empty string.
             string refundCardReference = transactionType == TransactionType.Return ? transactionId : string.Empty;
@@ -103,8 +103,8 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
                 _transactionOperation.AddItem(transactionType,
                     totalPriceWithoutDiscount, sale.DiscountSum ?? decimal.Zero,
                     sale.IncreaseSum ?? decimal.Zero,
-                    sale.Name, (decimal)sale.Amount, idTaxDepartment, sale?.MeasuringUnit?.Name ?? String.Empty,
-                    barcode, sale?.Codes?.ToString() ?? String.Empty, refundCardReference);
+                    sale.Name, (decimal)sale.Amount, idTaxDepartment, sale.MeasuringUnit?.Name ?? String.Empty,
+                    barcode, sale.Codes?.ToString() ?? String.Empty, refundCardReference);
             }
 
             _log.FinishMethod();
@@ -129,7 +129,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
                     return;
                 }
 
-                _log.DebugInfo($"chequeTask.DiscountSum is", chequeTask.DiscountSum);
+                _log.DebugInfo("chequeTask.DiscountSum is", chequeTask.DiscountSum);
                 _transactionOperation.AddDiscount("Discount", chequeTask.DiscountSum.Value);
             }
             _log.FinishMethod();
@@ -137,9 +137,9 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
 
         public void Total(decimal total, TransactionType transactionType)
         {
-            _log.StartMethod($"total is", total);
-            var totalWithSing = GetSum(total, transactionType);
-            _transactionOperation.AddTotal(totalWithSing);
+            _log.StartMethod("total is", total);
+            var totalWithSign = GetSum(total, transactionType);
+            _transactionOperation.AddTotal(totalWithSign);
             _log.FinishMethod();
         }
 
@@ -149,7 +149,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
         {
             _log.StartMethod();
             var payments = Payment.Create(chequeTask);
-            _log.DebugInfo($"payments is", payments);
+            _log.DebugInfo("payments is", payments);
 
             // The prepayment sum is folded into the first payment only, then reset, so it is
             // counted once. For example, payments of 10 and 5 with a prepayment of 3 are sent as
@@ -178,7 +178,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
         {
             _log.StartMethod();
             var prePayments = PrePayment.Create(_pluginContext.OperationService.TryGetOrderById(orderId));
-            _log.DebugInfo($"prePayments is", prePayments);
+            _log.DebugInfo("prePayments is", prePayments);
 
             foreach (var prePayment in prePayments)
             {
@@ -193,9 +193,9 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
         public string EndFiscalOperation()
         {
             _log.StartMethod();
-            var UID = _transactionOperation.CloseTransaction();
-            _log.FinishMethod($"UID is {UID}");
-            return UID;
+            var uid = _transactionOperation.CloseTransaction();
+            _log.FinishMethod($"UID is {uid}");
+            return uid;
         }
 
         private bool IsInvoice(EInvoiceType eInvoiceType)

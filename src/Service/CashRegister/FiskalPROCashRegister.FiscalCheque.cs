@@ -25,14 +25,14 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
                 Total(chequeTask.ResultSum, transactionType);
                 ProcessPayments(chequeTask, transactionType, "");
                 ProcessDiscount(chequeTask);
-                string UID = EndFiscalOperation();
+                string uid = EndFiscalOperation();
                 CashRegisterResult cashRegisterResult = GetCashRegisterData();
 
                 if (!chequeTask.IsRefund)
                 {
                     // Only sales are stored; refunds later look up this record. The device UID is
                     // preferred and the transaction id is used if it is empty.
-                    _storage.SaveReceipt(chequeTask.OrderId, string.IsNullOrEmpty(UID) ? transactionId.ToString() : UID, false, string.Empty);
+                    _storage.SaveReceipt(chequeTask.OrderId, string.IsNullOrEmpty(uid) ? transactionId : uid, false, string.Empty);
                 }
 
                 _log.FinishMethod();

@@ -27,14 +27,14 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
                 Total(chequeTask.ResultSum, transactionType);
                 ProcessPayments(chequeTask, transactionType, "");
                 ProcessDiscount(chequeTask);
-                string UID = EndFiscalOperation();
+                string uid = EndFiscalOperation();
                 CashRegisterResult cashRegisterResult = GetCashRegisterData();
                 if (!chequeTask.IsRefund)
                 {
                     // Stores the customer name as well, so a refund of this order is routed to a
                     // storno invoice. Requires CustomerDetailsInfo to be non-null.
                     _storage.SaveReceipt(chequeTask.OrderId,
-                        string.IsNullOrEmpty(UID) ? transactionId.ToString() : UID,
+                        string.IsNullOrEmpty(uid) ? transactionId : uid,
                         true,
                         chequeTask.CustomerDetailsInfo.Name);
                 }
@@ -79,7 +79,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
                     customerDetailsInfo.Add(customerDetails);
                 }
             }
-            customerDetailsInfo = customerDetailsInfo.Substring().ToList();
+            customerDetailsInfo = customerDetailsInfo.SplitLongStrings().ToList();
             return customerDetailsInfo;
         }
     }

@@ -80,10 +80,10 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             // Every payment field of the drawer counts, since a cheque's cards are booked beside its
             // cash.
             TotalCashResult total = _transactionOperation.GetTotal();
-            var cashRegisterData = total.CashAmount + total.CardAmount + total.VoucherAmount + total.CoinAmount4 +
+            var totalIncomeSum = total.CashAmount + total.CardAmount + total.VoucherAmount + total.CoinAmount4 +
                                    total.CurrencyAmount5 + total.CurrencyAmount6 + total.CurrencyAmount7 +
                                    total.CurrencyAmount8 + total.CoinAmount9 + total.CurrencyAmount10;
-            return new VerifierState() { TotalIncomeSum = cashRegisterData};
+            return new VerifierState() { TotalIncomeSum = totalIncomeSum};
         }
 
         /// <summary>
