@@ -28,7 +28,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             // Enum.TryParse also accepts numeric strings, so a number parses even if it matches no
             // named member; that case falls to the default branch below.
             DirectIoResult result = Enum.TryParse(task.CommandCode, out QueryInfoType type) ?
-                                    InitialCommandCode(type) :
+                                    RunCommand(type) :
                                     new DirectIoResult(null, new Dictionary<string, string>()
                                         {{"ERROR", "Invalid CommandCode"}});
             _log.FinishMethod("result", result);
@@ -39,7 +39,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
         /// Runs one command and always returns a MESSAGE entry; any failure, including an
         /// unsupported type, is reported as "Error: ..." text rather than thrown.
         /// </summary>
-        private DirectIoResult InitialCommandCode(QueryInfoType type)
+        private DirectIoResult RunCommand(QueryInfoType type)
         {
             _log.StartMethod();
             string message;

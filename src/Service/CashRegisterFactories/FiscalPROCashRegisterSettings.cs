@@ -161,7 +161,7 @@ internal sealed class FiscalPROCashRegisterSettings : IFiscalPROCashRegisterSett
     /// </summary>
     private List<FiscalRegisterTaxItem> GetTaxes()
     {
-        var taxNDS = new List<FiscalRegisterTaxItem>
+        var taxes = new List<FiscalRegisterTaxItem>
         {
             new("1", true, false, 23, "1 - 23%"),
             new("2", true, false, 5, "2 - 5%"),
@@ -172,7 +172,7 @@ internal sealed class FiscalPROCashRegisterSettings : IFiscalPROCashRegisterSett
             new("7", true, false, 10, "7 - 10%")
         };
 
-        return taxNDS;
+        return taxes;
     }
 
     public void Update(DeviceSettings settings)

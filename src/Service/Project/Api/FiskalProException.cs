@@ -31,7 +31,7 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.Project.Api
 		{
 			Code = code;
 
-			message = _errors.TryGetValue(code, out string temp) ? string.Format("Error {0}: {1}", code, temp) : string.Format("Unknown error code: {0}", code);
+			message = _errors.TryGetValue(code, out string text) ? string.Format("Error {0}: {1}", code, text) : string.Format("Unknown error code: {0}", code);
 		}
 
 		/// <summary>
