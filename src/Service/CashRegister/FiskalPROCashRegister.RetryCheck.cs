@@ -81,8 +81,8 @@ namespace Resto.Front.Api.FiskalPROCashRegisterPlugin.Service.CashRegister
             // cash.
             TotalCashResult total = _transactionOperation.GetTotal();
             var totalIncomeSum = total.CashAmount + total.CardAmount + total.VoucherAmount + total.CoinAmount4 +
-                                   total.CurrencyAmount5 + total.CurrencyAmount6 + total.CurrencyAmount7 +
-                                   total.CurrencyAmount8 + total.CoinAmount9 + total.CurrencyAmount10;
+                                 total.CurrencyAmount5 + total.CurrencyAmount6 + total.CurrencyAmount7 +
+                                 total.CurrencyAmount8 + total.CoinAmount9 + total.CurrencyAmount10;
             return new VerifierState() { TotalIncomeSum = totalIncomeSum};
         }
 
