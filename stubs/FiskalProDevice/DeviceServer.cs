@@ -1,7 +1,8 @@
 // Stand-in for the FiskalPRO fiscal printer: it speaks the device's framing over TCP on 127.0.0.1
 // or over a serial device, keeps its own documents and drawer, answers from them and prints what
 // a printer would print on its console. FTUID begins every document: one still open then was never
-// closed and is dropped. The status codes and document types are the numbers in stubs/README.md.
+// closed and is dropped. A deposit line (FITEMHOZ) is booked in the drawer like a payment, on the
+// index its FITEMV names. The status codes and document types are the numbers in stubs/README.md.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -226,6 +227,16 @@ namespace FiskalProDevice
         {
             switch (name)
             {
+                case "FITEMA":
+                    _open.ItemAmount = Amount(value);
+                    break;
+                case "FITEMH" when value == "OZ":
+                    _open.Deposit = true;
+                    break;
+                case "FITEMV" when _open.Deposit:
+                    _open.Payments.Add((int.Parse(value), _open.ItemAmount));
+                    _open.Deposit = false;
+                    break;
                 case "FITEMV" or "FIDISV" when !int.TryParse(value, out var vat) || vat is < 1 or > 7:
                     return Status(InvalidVatIndex);
                 case "FTCLOSE":
@@ -290,6 +301,13 @@ namespace FiskalProDevice
         public string ReceiptId { get; set; }
         public decimal Total { get; set; }
         public int PaymentIndex { get; set; }
+
+        /// <summary>
+        /// The item line being sent: its amount, and whether FITEMHOZ marks it as a deposit, whose
+        /// FITEMV names the payment index that the amount is booked on.
+        /// </summary>
+        public decimal ItemAmount { get; set; }
+        public bool Deposit { get; set; }
         public List<(int Index, decimal Amount)> Payments { get; } = new();
         public List<string> Lines { get; } = new();
 

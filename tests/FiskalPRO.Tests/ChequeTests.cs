@@ -84,7 +84,7 @@ namespace FiskalPRO.Tests
                     "FITEMA-4", $"FITEMT{Language.DepositRefund}", "FITEMQ-1", "FITEMHOZ", "FITEMV1", "FPAYE", "FDDISTDiscount", "FDDISA2" }
                     .Select(OnTheWire),
                 document.Lines);
-            Assert.Equal((27m, 16m), (_till.Device.Drawer[0], _till.Device.Drawer[1]));
+            Assert.Equal((23m, 16m), (_till.Device.Drawer[0], _till.Device.Drawer[1]));
             Assert.Equal(document.ReceiptId, _storage.GetReceiptByOrderId(sale.OrderId).ChequeTaskId);
         }
 
@@ -96,14 +96,18 @@ namespace FiskalPRO.Tests
             var paidByCard = Cheque(10, 5, Line("Cake", 10, 1));
             paidByCard.CardPayments.Add(new ChequeCardPayment { Name = "Visa", Sum = 6, PaymentRegisterId = "2" });
             var cardContext = new OperationDataContext();
+            var prepaid = Sale();
+            var prepaidContext = new OperationDataContext();
 
             DoCheque(cheque, context: context);
             DoCheque(cheque, context: context);
             DoCheque(paidByCard, context: cardContext);
             DoCheque(paidByCard, context: cardContext);
+            DoCheque(prepaid, context: prepaidContext);
+            DoCheque(prepaid, context: prepaidContext);
 
-            Assert.Equal(2, Received.Count(c => c.StartsWith("FTOPEN")));
-            Assert.Equal((8m, 6m), (_till.Device.Drawer[0], _till.Device.Drawer[1]));
+            Assert.Equal(3, Received.Count(c => c.StartsWith("FTOPEN")));
+            Assert.Equal((31m, 22m), (_till.Device.Drawer[0], _till.Device.Drawer[1]));
         }
 
         [Fact]
@@ -122,7 +126,7 @@ namespace FiskalPRO.Tests
             Assert.Equal(receiptId, document.Uid);
             Assert.Equal(new[] { "FITEMA-5.0", "FITEMTEspresso", "FITEMHV", $"FITEMO{receiptId}", "FITEMQ-2", "FITEMV1", "FTOTA-5" },
                 document.Lines.Take(7));
-            Assert.Equal(22m, _till.Device.Drawer[0]);
+            Assert.Equal(18m, _till.Device.Drawer[0]);
         }
 
         [Fact]
